@@ -1,0 +1,50 @@
+using System;
+using System.Web;
+using System.Configuration;
+using System.IO;
+
+namespace TouchBaseWebSite
+{
+    public class Upload : IHttpHandler
+    {
+        public void ProcessRequest(HttpContext context)
+        {
+            HttpPostedFile file = context.Request.Files["upload"];
+            string CKEditorFuncNum = context.Request["CKEditorFuncNum"];
+            string documentName = Path.GetFileName(file.FileName);
+            string extension = documentName.Substring(documentName.LastIndexOf("."));
+            documentName = documentName.Replace(" ", "_").ToString();
+            documentName = documentName.Substring(0, documentName.LastIndexOf("."));
+            documentName += DateTime.Now.ToString("ddMMyyyyhhmmsstt");
+            String FinalDocumentName = documentName + extension;
+            String pathToCheck = ConfigurationManager.AppSettings["imgPathSave"] + "Documents\\EntityInfo";
+
+            Boolean Var_blnIsThere;
+            if (Directory.Exists(pathToCheck) == true)
+            {
+                Var_blnIsThere = true;
+            }
+            else
+            {
+                Var_blnIsThere = false;
+            }
+
+            if (!Var_blnIsThere)
+            {
+                Directory.CreateDirectory(pathToCheck);
+            }
+            file.SaveAs(pathToCheck + "\\" + FinalDocumentName);
+            string url = ConfigurationManager.AppSettings["imgPath"].ToString() + "Documents/EntityInfo/" + FinalDocumentName;
+            context.Response.Write("<script>window.parent.CKEDITOR.tools.callFunction(" + HttpUtility.JavaScriptStringEncode(CKEditorFuncNum, true) + ", " + HttpUtility.JavaScriptStringEncode(url, true) + ");</script>");
+            context.Response.End();
+        }
+
+        public bool IsReusable
+        {
+            get
+            {
+                return false;
+            }
+        }
+    }
+}
