@@ -5,9 +5,6 @@ using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using TouchBase.Library.ValvaVio_BO;
-using TouchBase.Library.UTILITY;
-using TouchBase.Library.Comman_BO;
-using TouchBase.Library.WhatsApp_BO;
 using Newtonsoft.Json;
 
 namespace TouchBaseWebSite

@@ -79,7 +79,7 @@ namespace TouchBaseWebSite
                 }
                 WID = Request.QueryString["WID"];
                 PID = Convert.ToInt32(Request.QueryString["ID"]);
-                RegisterAsyncTask(new PageAsyncTask(Generate_Application_Based_Authentication));
+                Generate_Application_Based_Authentication().GetAwaiter().GetResult();
                 BindMemberListAndLinkDetails(PID);
             }
         }
@@ -192,7 +192,7 @@ namespace TouchBaseWebSite
             Response.Redirect("weblink.aspx?WID=" + WID, false);
         }
 
-        protected async void btn_pay_Click(object sender, EventArgs e)
+        protected void btn_pay_Click(object sender, EventArgs e)
         {
             if (Page.IsValid)
             {
@@ -218,7 +218,7 @@ namespace TouchBaseWebSite
                     DataTable dt_Fees = dv_Fees.ToTable();
                     if (dt_Fees.Rows.Count > 0 && dt_Fees.Rows.Count == 1)
                     {
-                        await Create_a_Payment_Request(dt_Fees.Rows[0]["feesamount"].ToString(), dt_Fees.Rows[0]["Purpose"].ToString(), PID, Convert.ToInt32(dt_Fees.Rows[0]["Pk_membership_member_fees_id"].ToString()), Convert.ToInt32(dt_Fees.Rows[0]["fk_membership_member_id"].ToString()), txt_name.Text, txt_EmailID.Text, mobilenumber, Convert.ToInt32(dt_Fees.Rows[0]["Feestypeflag"].ToString()));
+                        Create_a_Payment_Request(dt_Fees.Rows[0]["feesamount"].ToString(), dt_Fees.Rows[0]["Purpose"].ToString(), PID, Convert.ToInt32(dt_Fees.Rows[0]["Pk_membership_member_fees_id"].ToString()), Convert.ToInt32(dt_Fees.Rows[0]["fk_membership_member_id"].ToString()), txt_name.Text, txt_EmailID.Text, mobilenumber, Convert.ToInt32(dt_Fees.Rows[0]["Feestypeflag"].ToString())).GetAwaiter().GetResult();
                         if (!string.IsNullOrWhiteSpace(Main_obj.pid))
                         {
                             Main_obj.Pk_membership_member_fees_id = Convert.ToInt32(dt_Fees.Rows[0]["Pk_membership_member_fees_id"].ToString());
@@ -265,7 +265,7 @@ namespace TouchBaseWebSite
                         }
                         else
                         {
-                            ScriptManager.RegisterStartupScript(this.Page, this.GetType(), "alert", "alert('Failed.');", true);
+                            ScriptManager.RegisterClientScriptBlock(this.Page, this.GetType(), "alert", "<script>alert('" + Main_obj.Signup_Error + "');</script>", false);
                         }
                     }
                     else

@@ -111,11 +111,11 @@ namespace TouchBaseWebSite
             {
                 if (!Request.QueryString.AllKeys.Contains("WID"))
                 {
-                    WID = Request.QueryString["WID"];
                     btn_back.Visible = false;
                 }
+                WID = Request.QueryString["WID"];
                 PID = Convert.ToInt32(Request.QueryString["ID"]);
-                RegisterAsyncTask(new PageAsyncTask(Generate_Application_Based_Authentication));
+                Generate_Application_Based_Authentication().GetAwaiter().GetResult();
                 BindDistrictlist(PID);                
             }
         }
@@ -504,7 +504,7 @@ namespace TouchBaseWebSite
             Response.Redirect("weblink.aspx?WID=" + WID, false);
         }
 
-        protected async void btn_pay_Click(object sender, EventArgs e)
+        protected void btn_pay_Click(object sender, EventArgs e)
         {
             //update in memberpayment table 
             //get country code
@@ -528,7 +528,7 @@ namespace TouchBaseWebSite
                     {
                         if (string.IsNullOrWhiteSpace(Application_Based_Authentication_Token))
                         {
-                            await Generate_Application_Based_Authentication();
+                            Generate_Application_Based_Authentication().GetAwaiter().GetResult();
                         }
                         if(!string.IsNullOrWhiteSpace(Application_Based_Authentication_Token))
                         {
@@ -551,13 +551,13 @@ namespace TouchBaseWebSite
                             {
                                 MobileNumber = "";
                             }
-                            await Create_a_Payment_Request(ds_dataset.Tables[1].Rows[0]["Amount"].ToString(),
+                            Create_a_Payment_Request(ds_dataset.Tables[1].Rows[0]["Amount"].ToString(),
                                 ds_dataset.Tables[1].Rows[0]["Purpose"].ToString(), PID,
                                 Convert.ToInt32(ds_dataset.Tables[0].Rows[0]["p_pk_memberpayment_out_id"]),
                             Convert.ToInt32(ddl_memberlist.SelectedValue),
                             txt_name.Text,
                             txt_EmailID.Text,
-                            MobileNumber);
+                            MobileNumber).GetAwaiter().GetResult();
                             if (!string.IsNullOrWhiteSpace(Main_obj.pid))
                             {
                                 Main_obj.Tpk_memberpayment_id = Convert.ToInt32(ds_dataset.Tables[0].Rows[0]["p_pk_memberpayment_out_id"]);
@@ -603,7 +603,7 @@ namespace TouchBaseWebSite
                             }
                             else
                             {
-                                ScriptManager.RegisterStartupScript(this.Page, this.GetType(), "alert", "alert('Failed.');", true);
+                                ScriptManager.RegisterClientScriptBlock(this.Page, this.GetType(), "alert", "<script>alert('" + Main_obj.Signup_Error + "');</script>", false);
                             }
                         }
                         else

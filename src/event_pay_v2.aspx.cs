@@ -124,9 +124,9 @@ namespace TouchBaseWebSite
                 // ViewState for btn_back_Click.
                 if (!Request.QueryString.AllKeys.Contains("WID"))
                 {
-                    WID = Request.QueryString["WID"];
                     btn_back.Visible = false;
                 }
+                WID = Request.QueryString["WID"];
                 // Convert.ToInt32 returns 0 when the ID key is missing. It throws if the value is
                 // not numeric.
                 PID = Convert.ToInt32(Request.QueryString["ID"]);

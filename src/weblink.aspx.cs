@@ -8,6 +8,7 @@ using System.Web.UI.WebControls.WebParts;
 using TouchBase.Library.ValvaVio_BO;
 using System.Data.SqlClient;
 using TouchBase.Library.Utilities;
+using TouchBase.Library.RotaryIndia_BO;
 using System.Configuration;
 
 
@@ -36,7 +37,7 @@ namespace TouchBaseWebSite
         {
             if (!Page.IsPostBack)
             {
-                ID = Convert.ToInt32(Request.QueryString["ID"].ToString());
+                ID = Convert.ToInt32((Request.QueryString["ID"] ?? Request.QueryString["WID"]).ToString());
                 DataSet ds = new DataSet();
                 ds = cls_Master.getweblinkchild1(ID);
                 if (ds.Tables[0].Rows.Count > 0)
@@ -89,7 +90,7 @@ namespace TouchBaseWebSite
                     if (!String.IsNullOrWhiteSpace(Convert.ToString(ds.Tables[0].Rows[0]["youtubelink"])))
                     {
 
-                        youtube_viewer.Src = Convert.ToString(ds.Tables[0].Rows[0]["youtubelink"]);
+                        youtube_viewer.Attributes["src"] = Convert.ToString(ds.Tables[0].Rows[0]["youtubelink"]);
                         pnl_youtube.Visible = true;
                     }
                     if (ds.Tables[1].Rows.Count > 0)

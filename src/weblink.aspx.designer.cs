@@ -30,7 +30,7 @@ namespace TouchBaseWebSite
 
         protected global::System.Web.UI.WebControls.Panel pnl_youtube;
 
-        protected global::System.Web.UI.HtmlControls.HtmlIframe youtube_viewer;
+        protected global::System.Web.UI.HtmlControls.HtmlGenericControl youtube_viewer;
 
         protected global::System.Web.UI.WebControls.Panel pnl_htmlcode;
 

@@ -1,0 +1,79 @@
+using System;
+
+namespace TouchBase.Library.ValvaVio_BO
+{
+    // An Instamojo payment request as the pages keep it (p*: answer of v2/payment_requests/),
+    // with the ids of the entry it pays for.
+    public class cls_Instamojo
+    {
+        public string Signup_Error { get; set; }
+
+        // marketplace entry (Pay.aspx)
+        public int Tpk_memberpayment_id { get; set; }
+        public int TFk_payment_id { get; set; }
+        public int TFk_member_master_profile_id { get; set; }
+
+        // membership dues entry (MembershipDuesPay.aspx)
+        public int Pk_membership_member_fees_id { get; set; }
+        public int Feestypeflag { get; set; }
+        public int Fk_membershipdues_id { get; set; }
+
+        public string pid { get; set; }
+        public string puser { get; set; }
+        public string pphone { get; set; }
+        public string pemail { get; set; }
+        public string pbuyer_name { get; set; }
+        public decimal pamount { get; set; }
+        public string ppurpose { get; set; }
+        public string pstatus { get; set; }
+        public bool psend_sms { get; set; }
+        public bool psend_email { get; set; }
+        public string psms_status { get; set; }
+        public string pemail_status { get; set; }
+        public string pshorturl { get; set; }
+        public string plongurl { get; set; }
+        public string predirect_url { get; set; }
+        public string pwebhook { get; set; }
+        public string pscheduled_at { get; set; }
+        public DateTime? pexpires_at { get; set; }
+        public bool pallow_repeated_payments { get; set; }
+        public bool pmark_fulfilled { get; set; }
+        public DateTime pcreated_at { get; set; }
+        public DateTime pmodified_at { get; set; }
+        public string presource_uri { get; set; }
+
+        // answer of oauth2/token/
+        public class Root
+        {
+            public string access_token { get; set; }
+            public string error { get; set; }
+        }
+
+        // answer of v2/payment_requests/
+        public class Create_a_Payment_Request
+        {
+            public string id { get; set; }
+            public string user { get; set; }
+            public string phone { get; set; }
+            public string email { get; set; }
+            public string buyer_name { get; set; }
+            public string amount { get; set; }
+            public string purpose { get; set; }
+            public string status { get; set; }
+            public bool send_sms { get; set; }
+            public bool send_email { get; set; }
+            public string sms_status { get; set; }
+            public string email_status { get; set; }
+            public string shorturl { get; set; }
+            public string longurl { get; set; }
+            public string redirect_url { get; set; }
+            public string webhook { get; set; }
+            public string scheduled_at { get; set; }
+            public bool allow_repeated_payments { get; set; }
+            public bool mark_fulfilled { get; set; }
+            public DateTime created_at { get; set; }
+            public DateTime modified_at { get; set; }
+            public string resource_uri { get; set; }
+        }
+    }
+}

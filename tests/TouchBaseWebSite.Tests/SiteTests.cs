@@ -1,0 +1,42 @@
+using System.Net;
+
+namespace TouchBaseWebSite.Tests;
+
+public class SiteTests
+{
+    [Fact]
+    public async Task IndexOpens()
+    {
+        var page = await new Browser().Get("index.aspx");
+        Assert.Equal(HttpStatusCode.OK, page.Status);
+        Assert.NotNull(page.Document.GetElementById("form1"));
+    }
+
+    [Fact]
+    public async Task OopsHomeLinkWithoutRoleGoesToGroupList()
+    {
+        var browser = new Browser();
+        var oops = await browser.Get("ErrorPages/Oops.aspx");
+        var home = await browser.PostBack(oops, "lnkHome");
+        Assert.Equal(HttpStatusCode.Found, home.Status);
+        Assert.EndsWith("/pages/GroupListDashboard.aspx", home.Location);
+    }
+}
+
+public class UploadTests
+{
+    [Fact]
+    public async Task UploadedFileIsServedAtTheAnsweredAddress()
+    {
+        using var http = new HttpClient();
+        var form = new MultipartFormDataContent
+        {
+            { new ByteArrayContent("upload test"u8.ToArray()), "upload", "my file.txt" },
+            { new StringContent("7"), "CKEditorFuncNum" },
+        };
+        var answer = await (await http.PostAsync(new Uri(Browser.Site, "Upload.ashx"), form)).Content.ReadAsStringAsync();
+        var url = System.Text.RegularExpressions.Regex.Match(answer, @"callFunction\(""7"", ""([^""]+)""\)").Groups[1].Value;
+        Assert.Contains("/Documents/EntityInfo/my_file", url);
+        Assert.Equal("upload test", await http.GetStringAsync(url));
+    }
+}
