@@ -53,5 +53,5 @@ http {
 }
 NGINX
 nginx -c "$DATA/nginx.conf"
-for i in $(seq 90); do curl -s -o /dev/null -m 60 http://127.0.0.1:8480/index.aspx && break; sleep 1; done
+for i in $(seq 90); do curl -sf -o /dev/null -m 60 http://127.0.0.1:8480/index.aspx && break; sleep 1; done
 echo "Site: http://127.0.0.1:8480/index.aspx"
