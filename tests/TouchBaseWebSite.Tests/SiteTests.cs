@@ -5,7 +5,7 @@ namespace TouchBaseWebSite.Tests;
 public class SiteTests
 {
     [Fact]
-    public async Task IndexOpens()
+    public async Task Index_opens()
     {
         var page = await new Browser().Get("index.aspx");
         Assert.Equal(HttpStatusCode.OK, page.Status);
@@ -13,7 +13,7 @@ public class SiteTests
     }
 
     [Fact]
-    public async Task OopsHomeLinkWithoutRoleGoesToGroupList()
+    public async Task Oops_home_link_without_a_role_goes_to_the_group_list()
     {
         var browser = new Browser();
         var oops = await browser.Get("ErrorPages/Oops.aspx");
@@ -26,7 +26,7 @@ public class SiteTests
 public class UploadTests
 {
     [Fact]
-    public async Task UploadedFileIsServedAtTheAnsweredAddress()
+    public async Task Uploaded_file_is_served_at_the_answered_address()
     {
         using var http = new HttpClient();
         var form = new MultipartFormDataContent
