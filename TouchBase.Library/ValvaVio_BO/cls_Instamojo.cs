@@ -1,4 +1,6 @@
 using System;
+using System.Linq;
+using MySql.Data.MySqlClient;
 
 namespace TouchBase.Library.ValvaVio_BO
 {
@@ -41,6 +43,35 @@ namespace TouchBase.Library.ValvaVio_BO
         public DateTime pcreated_at { get; set; }
         public DateTime pmodified_at { get; set; }
         public string presource_uri { get; set; }
+
+        // The stored request's parameters, @pid to @presource_uri, after the caller's own.
+        internal MySqlParameter[] PaymentRequestParameters(params MySqlParameter[] own)
+        {
+            return own.Concat(new[] {
+                new MySqlParameter("@pid", pid),
+                new MySqlParameter("@puser", (object)puser ?? DBNull.Value),
+                new MySqlParameter("@pphone", (object)pphone ?? DBNull.Value),
+                new MySqlParameter("@pemail", (object)pemail ?? DBNull.Value),
+                new MySqlParameter("@pbuyer_name", (object)pbuyer_name ?? DBNull.Value),
+                new MySqlParameter("@pamount", pamount),
+                new MySqlParameter("@ppurpose", (object)ppurpose ?? DBNull.Value),
+                new MySqlParameter("@pstatus", (object)pstatus ?? DBNull.Value),
+                new MySqlParameter("@psend_sms", psend_sms),
+                new MySqlParameter("@psend_email", psend_email),
+                new MySqlParameter("@psms_status", (object)psms_status ?? DBNull.Value),
+                new MySqlParameter("@pemail_status", (object)pemail_status ?? DBNull.Value),
+                new MySqlParameter("@pshorturl", (object)pshorturl ?? DBNull.Value),
+                new MySqlParameter("@plongurl", plongurl ?? ""),
+                new MySqlParameter("@predirect_url", (object)predirect_url ?? DBNull.Value),
+                new MySqlParameter("@pwebhook", (object)pwebhook ?? DBNull.Value),
+                new MySqlParameter("@pscheduled_at", (object)pscheduled_at ?? DBNull.Value),
+                new MySqlParameter("@pexpires_at", (object)pexpires_at ?? DBNull.Value),
+                new MySqlParameter("@pallow_repeated_payments", pallow_repeated_payments),
+                new MySqlParameter("@pmark_fulfilled", pmark_fulfilled),
+                new MySqlParameter("@pcreated_at", pcreated_at),
+                new MySqlParameter("@pmodified_at", pmodified_at),
+                new MySqlParameter("@presource_uri", (object)presource_uri ?? DBNull.Value) }).ToArray();
+        }
 
         // answer of oauth2/token/
         public class Root

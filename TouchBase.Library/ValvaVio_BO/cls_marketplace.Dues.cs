@@ -52,33 +52,10 @@ namespace TouchBase.Library.ValvaVio_BO
                 "WHERE f.Pk_membership_member_fees_id = @fees_id AND f.Feestypeflag = @feestypeflag AND m.fk_membershipdues_id = @dues_id AND m.fk_member_master_profile_id = @profile_id;" +
                 "SELECT fk_membership_member_fees_id AS Pk_membership_member_fees_id, plongurl FROM tbl_membership_member_fees_paymentrequest " +
                 "WHERE pk_paymentrequest_id = LAST_INSERT_ID() AND ROW_COUNT() > 0;",
-                new MySqlParameter("@fees_id", obj.Pk_membership_member_fees_id),
-                new MySqlParameter("@feestypeflag", obj.Feestypeflag),
-                new MySqlParameter("@dues_id", obj.Fk_membershipdues_id),
-                new MySqlParameter("@profile_id", obj.TFk_member_master_profile_id),
-                new MySqlParameter("@pid", obj.pid),
-                new MySqlParameter("@puser", (object)obj.puser ?? DBNull.Value),
-                new MySqlParameter("@pphone", (object)obj.pphone ?? DBNull.Value),
-                new MySqlParameter("@pemail", (object)obj.pemail ?? DBNull.Value),
-                new MySqlParameter("@pbuyer_name", (object)obj.pbuyer_name ?? DBNull.Value),
-                new MySqlParameter("@pamount", obj.pamount),
-                new MySqlParameter("@ppurpose", (object)obj.ppurpose ?? DBNull.Value),
-                new MySqlParameter("@pstatus", (object)obj.pstatus ?? DBNull.Value),
-                new MySqlParameter("@psend_sms", obj.psend_sms),
-                new MySqlParameter("@psend_email", obj.psend_email),
-                new MySqlParameter("@psms_status", (object)obj.psms_status ?? DBNull.Value),
-                new MySqlParameter("@pemail_status", (object)obj.pemail_status ?? DBNull.Value),
-                new MySqlParameter("@pshorturl", (object)obj.pshorturl ?? DBNull.Value),
-                new MySqlParameter("@plongurl", (object)obj.plongurl ?? DBNull.Value),
-                new MySqlParameter("@predirect_url", (object)obj.predirect_url ?? DBNull.Value),
-                new MySqlParameter("@pwebhook", (object)obj.pwebhook ?? DBNull.Value),
-                new MySqlParameter("@pscheduled_at", (object)obj.pscheduled_at ?? DBNull.Value),
-                new MySqlParameter("@pexpires_at", (object)obj.pexpires_at ?? DBNull.Value),
-                new MySqlParameter("@pallow_repeated_payments", obj.pallow_repeated_payments),
-                new MySqlParameter("@pmark_fulfilled", obj.pmark_fulfilled),
-                new MySqlParameter("@pcreated_at", obj.pcreated_at),
-                new MySqlParameter("@pmodified_at", obj.pmodified_at),
-                new MySqlParameter("@presource_uri", (object)obj.presource_uri ?? DBNull.Value));
+                obj.PaymentRequestParameters(new MySqlParameter("@fees_id", obj.Pk_membership_member_fees_id),
+                    new MySqlParameter("@feestypeflag", obj.Feestypeflag),
+                    new MySqlParameter("@dues_id", obj.Fk_membershipdues_id),
+                    new MySqlParameter("@profile_id", obj.TFk_member_master_profile_id)));
         }
 
         // Records the gateway's answer for a club member's district dues fee. Table [0]: p_Out_id = the fee's id when

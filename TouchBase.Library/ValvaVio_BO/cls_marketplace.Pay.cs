@@ -126,20 +126,8 @@ namespace TouchBase.Library.ValvaVio_BO
                 "WHERE pk_memberpayment_id = @pk AND Fk_payment_id = @fk;" +
                 "SELECT plongurl FROM tbl_instamojo_clubuser_memberspayment_master WHERE pk_memberpayment_id = @pk AND Fk_payment_id = @fk;" +
                 "SELECT IFNULL(MAX(Pk_combine_id), 0) AS Pk_combine_id FROM tbl_instamojo_memberpayment_request WHERE fk_memberpayment_id = @pk AND pid = @pid;",
-                new MySqlParameter("@pk", obj.Tpk_memberpayment_id), new MySqlParameter("@fk", obj.TFk_payment_id),
-                new MySqlParameter("@profile", obj.TFk_member_master_profile_id), new MySqlParameter("@pid", obj.pid),
-                new MySqlParameter("@puser", obj.puser), new MySqlParameter("@pphone", obj.pphone),
-                new MySqlParameter("@pemail", obj.pemail), new MySqlParameter("@pbuyer_name", obj.pbuyer_name),
-                new MySqlParameter("@pamount", obj.pamount), new MySqlParameter("@ppurpose", obj.ppurpose),
-                new MySqlParameter("@pstatus", obj.pstatus), new MySqlParameter("@psend_sms", obj.psend_sms),
-                new MySqlParameter("@psend_email", obj.psend_email), new MySqlParameter("@psms_status", obj.psms_status),
-                new MySqlParameter("@pemail_status", obj.pemail_status), new MySqlParameter("@pshorturl", obj.pshorturl),
-                new MySqlParameter("@plongurl", obj.plongurl ?? ""), new MySqlParameter("@predirect_url", obj.predirect_url),
-                new MySqlParameter("@pwebhook", obj.pwebhook), new MySqlParameter("@pscheduled_at", obj.pscheduled_at),
-                new MySqlParameter("@pexpires_at", (object)obj.pexpires_at ?? DBNull.Value),
-                new MySqlParameter("@pallow_repeated_payments", obj.pallow_repeated_payments),
-                new MySqlParameter("@pmark_fulfilled", obj.pmark_fulfilled), new MySqlParameter("@pcreated_at", obj.pcreated_at),
-                new MySqlParameter("@pmodified_at", obj.pmodified_at), new MySqlParameter("@presource_uri", obj.presource_uri));
+                obj.PaymentRequestParameters(new MySqlParameter("@pk", obj.Tpk_memberpayment_id), new MySqlParameter("@fk", obj.TFk_payment_id),
+                    new MySqlParameter("@profile", obj.TFk_member_master_profile_id)));
         }
 
         // Records what Instamojo returned for an entry's payment request (successfully.aspx).
