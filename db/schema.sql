@@ -436,10 +436,10 @@ CREATE TABLE tbl_upi (
   upi_image VARCHAR(500) NOT NULL
 );
 INSERT INTO tbl_upi VALUES
-  (1, 'Google Pay', 'images/upi/gpay.png'),
-  (2, 'PhonePe', 'images/upi/phonepe.png'),
-  (3, 'Paytm', 'images/upi/paytm.png'),
-  (4, 'BHIM', 'images/upi/bhim.png');
+  (1, 'Google Pay', 'Images/noimg.png'),
+  (2, 'PhonePe', 'Images/noimg.png'),
+  (3, 'Paytm', 'Images/noimg.png'),
+  (4, 'BHIM', 'Images/noimg.png');
 
 CREATE TABLE tbl_upi_tag (
   pk_tag_id INT PRIMARY KEY,

@@ -40,6 +40,23 @@ public class PaymentTests
     }
 
     [Fact]
+    public async Task Shipped_upi_app_logos_are_images()
+    {
+        var b = new Browser();
+        var page = await b.PostBack(await Click(b, await b.Get("Payment.aspx"), "UPI"), "lnk_From_QR_Code_To_UPIList");
+        var logos = page.Document.QuerySelectorAll("#dl_UPIlist img")
+            .Where(i => !i.GetAttribute("alt").StartsWith("Test Pay")).Select(i => new Uri(page.Url, i.GetAttribute("src"))).ToList();
+        Assert.NotEmpty(logos);
+        using var http = new HttpClient(new HttpClientHandler { AllowAutoRedirect = false });
+        foreach (var logo in logos)
+        {
+            var answer = await http.GetAsync(logo);
+            Assert.Equal(HttpStatusCode.OK, answer.StatusCode);
+            Assert.StartsWith("image/", answer.Content.Headers.ContentType?.MediaType);
+        }
+    }
+
+    [Fact]
     public async Task Net_banking_lists_banks_after_choose_bank()
     {
         Db.Exec("DELETE FROM tbl_bank WHERE pk_bank_id = 5001;" +
