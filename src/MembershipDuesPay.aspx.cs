@@ -53,10 +53,12 @@ namespace TouchBaseWebSite
             get { object o = this.ViewState["ds_Memberdetails"]; if (o != null) return (DataSet)o; else return null; }
         }
 
+        private string _applicationBasedAuthenticationToken = "";
+
         public string Application_Based_Authentication_Token
         {
-            set { this.ViewState["Application_Based_Authentication_Token"] = value; }
-            get { object o = this.ViewState["Application_Based_Authentication_Token"]; if (o != null) return (string)o; else return ""; }
+            set { _applicationBasedAuthenticationToken = value; }
+            get { if (_applicationBasedAuthenticationToken != null) return _applicationBasedAuthenticationToken; else return ""; }
         }
 
         public int TransactionFlag
@@ -196,6 +198,10 @@ namespace TouchBaseWebSite
         {
             if (Page.IsValid)
             {
+                if (string.IsNullOrWhiteSpace(Application_Based_Authentication_Token))
+                {
+                    Generate_Application_Based_Authentication().GetAwaiter().GetResult();
+                }
                 if (!string.IsNullOrWhiteSpace(Application_Based_Authentication_Token))
                 {
                     string mobilenumber = "";
@@ -275,7 +281,7 @@ namespace TouchBaseWebSite
                 }
                 else
                 {
-                    ScriptManager.RegisterClientScriptBlock(this.Page, this.GetType(), "alert", "<script>alert('" + Main_obj.Signup_Error + "');</script>", false);
+                    ScriptManager.RegisterClientScriptBlock(this.Page, this.GetType(), "alert", "<script>alert('Authentication credentials were not provided.');</script>", false);
                 }
             }
         }

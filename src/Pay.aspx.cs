@@ -356,6 +356,7 @@ namespace TouchBaseWebSite
                     ddl_clublist.DataValueField = "pk_group_master_id";
                     ddl_clublist.DataBind();
                     ddl_clublist.Items.Insert(0, new ListItem("-Select-", "0"));
+                    ddl_memberlist.Items.Clear();
                     ddl_memberlist.Items.Insert(0, new ListItem("-Select-", "0"));
                 }
                 else
@@ -399,6 +400,7 @@ namespace TouchBaseWebSite
             }
             else
             {
+                ddl_memberlist.Items.Clear();
                 ddl_memberlist.Items.Insert(0, new ListItem("-Select-", "0"));
             }
         }
@@ -550,6 +552,8 @@ namespace TouchBaseWebSite
                             else
                             {
                                 MobileNumber = "";
+                                ScriptManager.RegisterStartupScript(this.Page, this.GetType(), "alert", "alert('Failed.');", true);
+                                return;
                             }
                             Create_a_Payment_Request(ds_dataset.Tables[1].Rows[0]["Amount"].ToString(),
                                 ds_dataset.Tables[1].Rows[0]["Purpose"].ToString(), PID,
@@ -608,7 +612,7 @@ namespace TouchBaseWebSite
                         }
                         else
                         {
-                            ScriptManager.RegisterClientScriptBlock(this.Page, this.GetType(), "alert", "<script>alert('" + Main_obj.Signup_Error + "');</script>", false);
+                            ScriptManager.RegisterClientScriptBlock(this.Page, this.GetType(), "alert", "<script>alert('Authentication credentials were not provided.');</script>", false);
                         }
                     }
                     else

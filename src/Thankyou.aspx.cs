@@ -122,7 +122,7 @@ namespace TouchBaseWebSite
             {
                 if (Request.QueryString.AllKeys.Contains("GroupID") == true && Request.QueryString.AllKeys.Contains("fk_payment_id") == true && Request.QueryString.AllKeys.Contains("profile_id") == true && Request.QueryString.AllKeys.Contains("payment_id") == true && Request.QueryString.AllKeys.Contains("payment_status") == true && Request.QueryString.AllKeys.Contains("payment_request_id") == true)
                 {
-                    if (!String.IsNullOrWhiteSpace(Request.QueryString["GroupID"]) && !String.IsNullOrWhiteSpace(Request.QueryString["fk_payment_id"]) && !String.IsNullOrWhiteSpace(Request.QueryString["profile_id"]) && !String.IsNullOrWhiteSpace(Request.QueryString["payment_id"]) && !String.IsNullOrWhiteSpace(Request.QueryString["payment_status"]) && !String.IsNullOrWhiteSpace(Request.QueryString["payment_request_id"]))
+                    if (!String.IsNullOrWhiteSpace(Request.QueryString["GroupID"]) && !String.IsNullOrWhiteSpace(Request.QueryString["fk_payment_id"]) && !String.IsNullOrWhiteSpace(Request.QueryString["profile_id"]) && !String.IsNullOrWhiteSpace(Request.QueryString["payment_id"]) && !String.IsNullOrWhiteSpace(Request.QueryString["payment_status"]) && !String.IsNullOrWhiteSpace(Request.QueryString["payment_request_id"]) && cls_Instamojo.IsPaymentCredited(Request.QueryString["payment_id"], Request.QueryString["payment_request_id"]))
                     {
                         DataSet ds = new DataSet();
                         int fk_payment_id = Convert.ToInt32(Request.QueryString["fk_payment_id"]);
@@ -224,7 +224,7 @@ namespace TouchBaseWebSite
             }
             else
             {
-                ScriptManager.RegisterStartupScript(this.Page, this.GetType(), "alert", "<script>alert('No record found');</script>", true);
+                ScriptManager.RegisterStartupScript(this.Page, this.GetType(), "alert", "<script>alert('No record found');</script>", false);
             }
         }
 
@@ -282,8 +282,8 @@ namespace TouchBaseWebSite
                                     cmd.Parameters.AddWithValue("@Det_instrument_type", Convert.ToString(results.instrument_type));
                                     cmd.Parameters.AddWithValue("@Det_billing_instrument", Convert.ToString(results.billing_instrument));
                                     cmd.Parameters.AddWithValue("@Det_failure", Convert.ToString(results.failure));
-                                    cmd.Parameters.AddWithValue("@Det_created_at", Det_createdate.ToString());
-                                    cmd.Parameters.AddWithValue("@Det_updated_at", Det_updateddatetime.ToString());
+                                    cmd.Parameters.AddWithValue("@Det_created_at", Det_createdate.ToString("yyyy-MM-dd HH:mm:ss"));
+                                    cmd.Parameters.AddWithValue("@Det_updated_at", Det_updateddatetime.ToString("yyyy-MM-dd HH:mm:ss"));
                                     cmd.Parameters.AddWithValue("@Det_resource_uri", Convert.ToString(results.resource_uri));
                                     cmd.Parameters.AddWithValue("@Det_payoutlink", Convert.ToString(results.payout));
                                     cmd.Parameters.AddWithValue("@Fk_member_master_profile_id", Convert.ToString(ds_result.Tables[0].Rows[0]["Fk_member_master_profile_id"]));
@@ -305,7 +305,7 @@ namespace TouchBaseWebSite
             }
             else
             {
-                ScriptManager.RegisterStartupScript(this.Page, this.GetType(), "alert", "<script>alert('No record found');</script>", true);
+                ScriptManager.RegisterStartupScript(this.Page, this.GetType(), "alert", "<script>alert('No record found');</script>", false);
             }
         }
 
@@ -351,7 +351,7 @@ namespace TouchBaseWebSite
             }
             else
             {
-                ScriptManager.RegisterStartupScript(this.Page, this.GetType(), "alert", "<script>alert('No record found');</script>", true);
+                ScriptManager.RegisterStartupScript(this.Page, this.GetType(), "alert", "<script>alert('No record found');</script>", false);
             }
         }
 

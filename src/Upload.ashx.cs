@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Web;
 using System.Configuration;
 using System.IO;
@@ -7,12 +8,20 @@ namespace TouchBaseWebSite
 {
     public class Upload : IHttpHandler
     {
+        // Images and documents only: the folder is served, and a page or script stored there would run.
+        static readonly string[] AllowedExtensions = { ".jpg", ".jpeg", ".png", ".gif", ".bmp", ".pdf", ".txt", ".doc", ".docx", ".xls", ".xlsx" };
+
         public void ProcessRequest(HttpContext context)
         {
             HttpPostedFile file = context.Request.Files["upload"];
             string CKEditorFuncNum = context.Request["CKEditorFuncNum"];
             string documentName = Path.GetFileName(file.FileName);
-            string extension = documentName.Substring(documentName.LastIndexOf("."));
+            string extension = Path.GetExtension(documentName);
+            if (!AllowedExtensions.Contains(extension.ToLowerInvariant()))
+            {
+                context.Response.Write("<script>window.parent.CKEDITOR.tools.callFunction(" + HttpUtility.JavaScriptStringEncode(CKEditorFuncNum, true) + ", \"\", \"This file type cannot be uploaded.\");</script>");
+                return;
+            }
             documentName = documentName.Replace(" ", "_").ToString();
             documentName = documentName.Substring(0, documentName.LastIndexOf("."));
             documentName += DateTime.Now.ToString("ddMMyyyyhhmmsstt");

@@ -127,6 +127,7 @@ namespace TouchBaseWebSite
             }
             else
             {
+                ddl_memberlist.Items.Clear();
                 ddl_memberlist.Items.Insert(0, new ListItem("-Select-", "0"));
             }
 
@@ -178,6 +179,10 @@ namespace TouchBaseWebSite
                 }
             }
 
+            if (ds.Tables[1].Rows.Count == 0)
+            {
+                return;
+            }
 
             if (!string.IsNullOrWhiteSpace(ds.Tables[1].Rows[0]["club_image"].ToString()))
             {

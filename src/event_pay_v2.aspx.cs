@@ -457,6 +457,7 @@ namespace TouchBaseWebSite
                     ddl_clublist.DataValueField = "pk_group_master_id";
                     ddl_clublist.DataBind();
                     ddl_clublist.Items.Insert(0, new ListItem("-Select-", "0"));
+                    ddl_memberlist.Items.Clear();
                     ddl_memberlist.Items.Insert(0, new ListItem("-Select-", "0"));
                 }
                 else
@@ -504,6 +505,7 @@ namespace TouchBaseWebSite
             }
             else
             {
+                ddl_memberlist.Items.Clear();
                 ddl_memberlist.Items.Insert(0, new ListItem("-Select-", "0"));
             }
         }
@@ -593,7 +595,9 @@ namespace TouchBaseWebSite
                 string resultString = memberMobile.Length > 4 ? memberMobile.Substring(memberMobile.Length - 4) : memberMobile;
 
                 lbl_mobilenumber.Text = "******" + resultString;
-                // A member who already has a number cannot edit it.
+                // A member who already has a number cannot edit it: the box is shown only to a
+                // member without one, who types it.
+                txt_Mobilenumber.Visible = string.IsNullOrWhiteSpace(txt_Mobilenumber.Text);
                 if (!string.IsNullOrWhiteSpace(txt_Mobilenumber.Text))
                 {
                     txt_Mobilenumber.Enabled = false;
@@ -756,6 +760,7 @@ namespace TouchBaseWebSite
         {
             txt_name.Text = "";
             txt_Mobilenumber.Text = "";
+            txt_Mobilenumber.Enabled = true;
             txt_EmailID.Text = "";
 
             ddl_tshirtsize.SelectedValue = "0";
@@ -865,6 +870,11 @@ namespace TouchBaseWebSite
                                 CustomerPhone = ds_details.Tables[0].Rows[0]["MobileNumberwithCountryCode"].ToString();
                             }
                         }
+                        else if (CompleteMobileNumber.Length == 13)
+                        {
+                            // A member with no stored number typed one: it is sent by the same rule.
+                            CustomerPhone = CompleteMobileNumber;
+                        }
 
                         if (!string.IsNullOrWhiteSpace(ds_details.Tables[0].Rows[0]["member_emailid"].ToString()))
                         {
@@ -876,12 +886,12 @@ namespace TouchBaseWebSite
                     }
                     else
                     {
-                        // The guest number always gets "+91" here, whatever country was picked.
-                        // Only a 10-digit entry reaches 13 characters and is sent, so "9876543210"
+                        // The guest number gets the picked country's code. Only a number that
+                        // reaches 13 characters with it is sent, so "9876543210" with India
                         // gives "+919876543210". Other lengths leave CustomerPhone empty.
-                        if (("+91" + txt_Mobilenumber.Text).ToString().Length == 13)
+                        if (CompleteMobileNumber.Length == 13)
                         {
-                            CustomerPhone = "+91" + txt_Mobilenumber.Text;
+                            CustomerPhone = CompleteMobileNumber;
                         }
 
                         if (!string.IsNullOrWhiteSpace(txt_EmailID.Text))
@@ -952,9 +962,9 @@ namespace TouchBaseWebSite
                         }
                         else
                         {
-                            // The gateway's ApplicationError text goes directly into the alert, so
-                            // a quote character in it would break the script string.
-                            ScriptManager.RegisterStartupScript(this.Page, this.GetType(), "alert", "alert('" + result.ApplicationError + ".');", true);
+                            // The gateway's ApplicationError text goes into the alert, encoded for
+                            // the script string.
+                            ScriptManager.RegisterStartupScript(this.Page, this.GetType(), "alert", "alert('" + HttpUtility.JavaScriptStringEncode(result.ApplicationError) + ".');", true);
                         }
 
                     }

@@ -28,7 +28,8 @@ namespace TouchBaseWebSite
                          !string.IsNullOrWhiteSpace(Request.QueryString["profile_id"])&&
                          !string.IsNullOrWhiteSpace(Request.QueryString["pk_memberpayment_id"])&&
                          !string.IsNullOrWhiteSpace(Request.QueryString["payment_id"])&&
-                         !string.IsNullOrWhiteSpace(Request.QueryString["payment_status"])&& !string.IsNullOrWhiteSpace(Request.QueryString["payment_request_id"])
+                         !string.IsNullOrWhiteSpace(Request.QueryString["payment_status"])&& !string.IsNullOrWhiteSpace(Request.QueryString["payment_request_id"]) &&
+                         cls_Instamojo.IsPaymentCredited(Request.QueryString["payment_id"], Request.QueryString["payment_request_id"])
 						)
                     {
                         DataSet dt = cls_marketplace.AddUpdateMemberonlineonlineentry_New(Convert.ToInt32(Request.QueryString["fk_payment_id"]),

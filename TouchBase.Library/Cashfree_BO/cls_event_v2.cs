@@ -82,7 +82,7 @@ SELECT pk_member_master_profile_id, member_name FROM tbl_member_master_profile W
         {
             return GlobalVars.ExecuteDataSet(@"
 SELECT m.pk_member_master_profile_id, m.member_name, c.pk_country_id AS country_master_id, m.member_mobile, m.member_emailid,
-       CONCAT(c.country_code, m.member_mobile) AS MobileNumberwithCountryCode
+       IF(m.member_mobile = '', '', CONCAT(c.country_code, m.member_mobile)) AS MobileNumberwithCountryCode
   FROM tbl_member_master_profile m JOIN tbl_country c ON c.pk_country_id = 1
  WHERE m.pk_member_master_profile_id = @member;
 SELECT pk_memberpayment_id, fk_registration_type_id, fk_tshirtsize_id, Fk_foodTypeId, partnername, Partnercountryid,

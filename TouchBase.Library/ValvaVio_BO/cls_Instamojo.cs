@@ -1,6 +1,12 @@
 using System;
+using System.Collections.Specialized;
+using System.Configuration;
 using System.Linq;
+using System.Net;
+using System.Text;
 using MySql.Data.MySqlClient;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
 
 namespace TouchBase.Library.ValvaVio_BO
 {
@@ -71,6 +77,33 @@ namespace TouchBase.Library.ValvaVio_BO
                 new MySqlParameter("@pcreated_at", pcreated_at),
                 new MySqlParameter("@pmodified_at", pmodified_at),
                 new MySqlParameter("@presource_uri", (object)presource_uri ?? DBNull.Value) }).ToArray();
+        }
+
+        // Whether Instamojo holds payment_id as a credited payment of the request payment_request_id
+        // (oauth2/token/, then v2/payments/{payment_id}/): the return pages record a payment only then.
+        public static bool IsPaymentCredited(string payment_id, string payment_request_id)
+        {
+            string api = ConfigurationManager.AppSettings["MarketPlace_API"];
+            try
+            {
+                using (WebClient client = new WebClient())
+                {
+                    client.Headers["accept"] = "application/json";
+                    Root token = JsonConvert.DeserializeObject<Root>(Encoding.UTF8.GetString(client.UploadValues(api + "oauth2/token/", new NameValueCollection
+                    {
+                        { "grant_type", "client_credentials" },
+                        { "client_id", ConfigurationManager.AppSettings["MarketPlace_client_id"] },
+                        { "client_secret", ConfigurationManager.AppSettings["MarketPlace_client_secret"] }
+                    })));
+                    client.Headers["Authorization"] = "Bearer " + token.access_token;
+                    JObject payment = JObject.Parse(client.DownloadString(api + "v2/payments/" + Uri.EscapeDataString(payment_id) + "/"));
+                    return (bool?)payment["status"] == true && ((string)payment["payment_request"] ?? "").TrimEnd('/').EndsWith("/" + payment_request_id);
+                }
+            }
+            catch (WebException)
+            {
+                return false;
+            }
         }
 
         // answer of oauth2/token/

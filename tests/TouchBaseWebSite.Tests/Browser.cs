@@ -1,4 +1,5 @@
 using System.Net;
+using System.Text.Json;
 using AngleSharp.Dom;
 using AngleSharp.Html.Dom;
 using AngleSharp.Html.Parser;
@@ -89,6 +90,29 @@ public sealed class Browser
             Url = request.RequestUri,
             Document = new HtmlParser().ParseDocument(html),
         };
+    }
+}
+
+// The Instamojo stand-in as a test reaches it: a payment request, and a payment of it that the test's own call credits.
+public static class Instamojo
+{
+    static readonly HttpClient Http = new() { BaseAddress = new Uri("http://127.0.0.1:8481/") };
+
+    static async Task<string> Post(string path, string field, Dictionary<string, string> form = null, string token = null)
+    {
+        var request = new HttpRequestMessage(HttpMethod.Post, path) { Content = new FormUrlEncodedContent(form ?? new()) };
+        if (token != null) request.Headers.Add("Authorization", "Bearer " + token);
+        using var response = await Http.SendAsync(request);
+        response.EnsureSuccessStatusCode();
+        return JsonDocument.Parse(await response.Content.ReadAsStringAsync()).RootElement.GetProperty(field).GetString();
+    }
+
+    public static async Task<(string request, string payment)> CreditedPayment()
+    {
+        var token = await Post("oauth2/token/", "access_token",
+            new() { ["grant_type"] = "client_credentials", ["client_id"] = "touchbase-client", ["client_secret"] = "touchbase-secret" });
+        var request = await Post("v2/payment_requests/", "id", new() { ["amount"] = "900", ["purpose"] = "Test payment" }, token);
+        return (request, await Post($"test/payment_requests/{request}/pay", "payment_id"));
     }
 }
 

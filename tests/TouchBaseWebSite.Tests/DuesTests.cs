@@ -1,3 +1,4 @@
+using System.Text;
 using Xunit;
 
 namespace TouchBaseWebSite.Tests;
@@ -33,6 +34,9 @@ public class DuesTests
         var page = await b.Get("MembershipDuesPay.aspx?ID=3001&WID=3001");
         Assert.Equal(200, (int)page.Status);
         Assert.Equal("Dues 2026-27", page.Document.QuerySelector("#lbl_title").TextContent);
+        // The gateway's bearer token stays on the server: the ViewState the browser holds carries none.
+        var viewState = Encoding.UTF8.GetString(Convert.FromBase64String(page.Document.QuerySelector("#__VIEWSTATE").GetAttribute("value")));
+        Assert.DoesNotMatch("[0-9a-f]{32}", viewState);
         page = await b.PostBack(page, "ddl_memberlist", new() { ["ddl_memberlist"] = "3001" });
         Assert.Equal("Meera Iyer", page.Document.QuerySelector("#txt_name").GetAttribute("value"));
         Assert.True(page.Document.QuerySelector("#txt_Mobilenumber").HasAttribute("disabled"));
@@ -82,25 +86,41 @@ public class DuesTests
     }
 
     const string District = "DistrictDuesThankyou.aspx?fk_District_Dues_id=3001&Pk_DistrictDues_club_member_fees_id=3001" +
-                            "&fk_DistrictDues_Club_member_id=3001&Feestype=2&payment_status=Credit&id=req3001";
+                            "&fk_DistrictDues_Club_member_id=3001&Feestype=2&payment_status=Credit";
 
     [Fact]
     public async Task District_dues_return_records_the_payment()
     {
         Seed();
-        var page = await new Browser().Get(District + "&payment_id=MOJO3001");
+        var (request, payment) = await Instamojo.CreditedPayment();
+        var page = await new Browser().Get(District + $"&id={request}&payment_id={payment}");
         Assert.NotNull(page.Document.QuerySelector("#div_Done"));
         Assert.Null(page.Document.QuerySelector("#div_Not_Done"));
-        Assert.Equal("MOJO3001", Db.Scalar("SELECT payment_id FROM tbl_districtdues_club_member_fees WHERE Is_paid = 1 AND Pk_DistrictDues_club_member_fees_id = 3001"));
+        Assert.Equal(payment, Db.Scalar("SELECT payment_id FROM tbl_districtdues_club_member_fees WHERE Is_paid = 1 AND Pk_DistrictDues_club_member_fees_id = 3001"));
     }
 
     [Fact]
     public async Task District_dues_return_with_a_value_missing_records_nothing()
     {
         Seed();
-        var page = await new Browser().Get(District);
+        var page = await new Browser().Get(District + "&id=req3001");
         Assert.NotNull(page.Document.QuerySelector("#div_Not_Done"));
         Assert.Null(page.Document.QuerySelector("#div_Done"));
         Assert.Equal(0, Convert.ToInt32(Db.Scalar("SELECT Is_paid FROM tbl_districtdues_club_member_fees WHERE Pk_DistrictDues_club_member_fees_id = 3001")));
+    }
+
+    // The return address alone proves nothing: the gateway must hold the payment as credited, for that request.
+    [Fact]
+    public async Task District_dues_return_the_gateway_does_not_confirm_records_nothing()
+    {
+        Seed();
+        var (request, payment) = await Instamojo.CreditedPayment();
+        var (other, _) = await Instamojo.CreditedPayment();
+        foreach (var query in new[] { $"&id={request}&payment_id=MOJO3001", $"&id={other}&payment_id={payment}" })
+        {
+            var page = await new Browser().Get(District + query);
+            Assert.NotNull(page.Document.QuerySelector("#div_Not_Done"));
+            Assert.Equal(0, Convert.ToInt32(Db.Scalar("SELECT Is_paid FROM tbl_districtdues_club_member_fees WHERE Pk_DistrictDues_club_member_fees_id = 3001")));
+        }
     }
 }

@@ -26,13 +26,13 @@ public class EventTests
         Db.Exec("DELETE FROM tbl_eventpayment_memberpayment WHERE fk_eventpayment_id IN (4001, 4002, 4003);" +
                 "DELETE FROM tbl_eventpayment_registration_type WHERE fk_eventpayment_id IN (4001, 4002);" +
                 "DELETE FROM tbl_eventpayment_link WHERE pk_eventpayment_id IN (4001, 4002);" +
-                "DELETE FROM tbl_member_master_profile WHERE pk_member_master_profile_id = 4001;" +
+                "DELETE FROM tbl_member_master_profile WHERE pk_member_master_profile_id IN (4001, 4002);" +
                 "DELETE FROM tbl_group_master WHERE pk_group_master_id IN (4001, 4002);" +
                 "DELETE FROM tbl_district_master WHERE pk_district_master_id = 4001;" +
                 "INSERT INTO tbl_district_master VALUES (4001, '3141');" +
                 "INSERT INTO tbl_group_master (pk_group_master_id, fk_district_master_id, ClubName) VALUES (4001, 4001, 'RC Hills'), (4002, 4001, 'RC Lakeside');" +
                 "INSERT INTO tbl_member_master_profile (pk_member_master_profile_id, fk_group_master_id, member_name, member_mobile, member_emailid) " +
-                "VALUES (4001, 4002, 'Asha Rao', '9800000001', 'asha@example.org');" +
+                "VALUES (4001, 4002, 'Asha Rao', '9800000001', 'asha@example.org'), (4002, 4002, 'Kiran Das', '', '');" +
                 "INSERT INTO tbl_eventpayment_link (pk_eventpayment_id, Title, FormType, fk_district_master_id, OrderID, isform, istshirtsize, isfood, isPersonalname) " +
                 "VALUES (4001, 'District Conference', 0, 4001, 'EV', 1, 1, 1, 0), (4002, 'Open Run', 1, 0, 'RUN', 0, 0, 0, 1);" +
                 "INSERT INTO tbl_eventpayment_registration_type VALUES (4001, 4001, 'Member', 2500), (4002, 4001, 'Couple', 4000), " +
@@ -57,6 +57,7 @@ public class EventTests
         var b = new Browser();
         var page = await b.Get("event_pay_v2.aspx?ID=4001&WID=4001");
         Assert.NotNull(page.Document.QuerySelector("#btn_back"));
+        Assert.EndsWith("/weblink.aspx?WID=4001", (await b.PostBack(page, "btn_back")).Location);
         Assert.Equal(new[] { "0", "4001", "4002" }, page.Document.QuerySelectorAll("#ddl_clublist option").Select(o => o.GetAttribute("value")));
         page = await b.PostBack(page, "ddl_clublist", new() { ["ddl_clublist"] = "4002" });
         page = await b.PostBack(page, "ddl_memberlist", new() { ["ddl_memberlist"] = "4001" });
@@ -68,6 +69,25 @@ public class EventTests
         page = await b.PostBack(page, "btn_pay", new() { ["ddl_tshirtsize"] = "2", ["ddl_foodpreference"] = "1" });
         await AssertOpensCheckout(page, 4001);
         Assert.Equal(4000m, Convert.ToDecimal(Db.Scalar("SELECT amount FROM tbl_eventpayment_memberpayment WHERE fk_eventpayment_id = 4001 AND Fk_member_master_profile_id = 4001")));
+    }
+
+    // A member with no stored number, picked after one with a number, types one and pays.
+    [Fact]
+    public async Task Member_without_a_stored_number_types_one_and_pays()
+    {
+        Seed();
+        var b = new Browser();
+        var page = await b.Get("event_pay_v2.aspx?ID=4001");
+        page = await b.PostBack(page, "ddl_clublist", new() { ["ddl_clublist"] = "4002" });
+        page = await b.PostBack(page, "ddl_memberlist", new() { ["ddl_memberlist"] = "4001" });
+        page = await b.PostBack(page, "ddl_memberlist", new() { ["ddl_memberlist"] = "4002" });
+        Assert.False(page.Document.QuerySelector("#txt_Mobilenumber").HasAttribute("disabled"));
+        page = await b.PostBack(page, "btn_pay", new()
+        {
+            ["ddl_registrationtype"] = "4001", ["ddl_tshirtsize"] = "2", ["ddl_foodpreference"] = "1",
+            ["txt_Mobilenumber"] = "9800000002", ["txt_EmailID"] = "kiran@example.org",
+        });
+        await AssertOpensCheckout(page, 4001);
     }
 
     static async Task<Page> PayAsGuest(int type)

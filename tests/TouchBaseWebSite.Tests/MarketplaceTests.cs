@@ -87,20 +87,24 @@ namespace TouchBaseWebSite.Tests
         public async Task Thankyou_records_the_payment()
         {
             Seed();
-            var page = await new Browser().Get("Thankyou.aspx?GroupID=2001&fk_payment_id=2001&profile_id=2001&payment_id=MOJO2001&payment_status=Credit&payment_request_id=req2001");
+            var (request, payment) = await Instamojo.CreditedPayment();
+            var page = await new Browser().Get($"Thankyou.aspx?GroupID=2001&fk_payment_id=2001&profile_id=2001&payment_id={payment}&payment_status=Credit&payment_request_id={request}");
             Assert.NotNull(page.Document.QuerySelector("#div_Done"));
             Assert.Null(page.Document.QuerySelector("#div_Not_Done"));
-            Assert.Equal("MOJO2001|Credit|req2001", Db.Scalar("SELECT CONCAT(payment_id, '|', payment_status, '|', payment_request_id) FROM tbl_instamojo_clubuser_memberspayment_master WHERE pk_memberpayment_id = 2001"));
+            Assert.Equal($"{payment}|Credit|{request}", Db.Scalar("SELECT CONCAT(payment_id, '|', payment_status, '|', payment_request_id) FROM tbl_instamojo_clubuser_memberspayment_master WHERE pk_memberpayment_id = 2001"));
         }
 
         [Fact]
-        public async Task Thankyou_with_a_value_missing_shows_not_done()
+        public async Task Thankyou_with_a_value_missing_or_a_payment_the_gateway_does_not_hold_shows_not_done()
         {
             Seed();
-            var page = await new Browser().Get("Thankyou.aspx?GroupID=2001&fk_payment_id=2001&profile_id=2001&payment_id=&payment_status=Credit&payment_request_id=req2001");
-            Assert.Null(page.Document.QuerySelector("#div_Done"));
-            Assert.NotNull(page.Document.QuerySelector("#div_Not_Done"));
-            Assert.Equal(0L, Db.Scalar("SELECT COUNT(*) FROM tbl_instamojo_clubuser_memberspayment_master WHERE Fk_payment_id = 2001 AND payment_id IS NOT NULL"));
+            foreach (var payment in new[] { "", "MOJO2001" })
+            {
+                var page = await new Browser().Get($"Thankyou.aspx?GroupID=2001&fk_payment_id=2001&profile_id=2001&payment_id={payment}&payment_status=Credit&payment_request_id=req2001");
+                Assert.Null(page.Document.QuerySelector("#div_Done"));
+                Assert.NotNull(page.Document.QuerySelector("#div_Not_Done"));
+                Assert.Equal(0L, Db.Scalar("SELECT COUNT(*) FROM tbl_instamojo_clubuser_memberspayment_master WHERE Fk_payment_id = 2001 AND payment_id IS NOT NULL"));
+            }
         }
     }
 }

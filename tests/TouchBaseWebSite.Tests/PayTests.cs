@@ -95,19 +95,24 @@ public class PayTests
     public async Task Successfully_records_the_payment_or_shows_not_done()
     {
         AddRows();
+        var (request, payment) = await Instamojo.CreditedPayment();
         Db.Exec("INSERT INTO tbl_instamojo_clubuser_memberspayment_master (pk_memberpayment_id, Fk_payment_id, Fk_member_master_profile_id, fk_Club_id) " +
                 "VALUES (2901, 2901, 2901, 2901);" +
                 "INSERT INTO tbl_instamojo_memberpayment_request (fk_memberpayment_id, Fk_payment_id, Fk_member_master_profile_id, pid, pamount, " +
-                "psend_sms, psend_email, pallow_repeated_payments, pmark_fulfilled) VALUES (2901, 2901, 2901, 'req2901', 1200, 0, 0, 0, 1);");
-        var query = "successfully.aspx?fk_payment_id=2901&profile_id=2901&pk_memberpayment_id=2901&payment_status=Credit&payment_request_id=req2901";
+                "psend_sms, psend_email, pallow_repeated_payments, pmark_fulfilled) VALUES (2901, 2901, 2901, @r, 1200, 0, 0, 0, 1);", ("@r", request));
+        var query = "successfully.aspx?fk_payment_id=2901&profile_id=2901&pk_memberpayment_id=2901&payment_status=Credit&payment_request_id=" + request;
 
-        var missing = await new Browser().Get(query);
-        Assert.NotNull(missing.Document.QuerySelector("#div_Not_Done"));
-        Assert.Null(missing.Document.QuerySelector("#div_Done"));
+        // no payment id, then one the gateway does not hold
+        foreach (var notDone in new[] { query, query + "&payment_id=MOJO2901" })
+        {
+            var page = await new Browser().Get(notDone);
+            Assert.NotNull(page.Document.QuerySelector("#div_Not_Done"));
+            Assert.Null(page.Document.QuerySelector("#div_Done"));
+        }
 
-        var done = await new Browser().Get(query + "&payment_id=MOJO2901");
+        var done = await new Browser().Get(query + "&payment_id=" + payment);
         Assert.NotNull(done.Document.QuerySelector("#div_Done"));
         Assert.Null(done.Document.QuerySelector("#div_Not_Done"));
-        Assert.Equal("MOJO2901|Credit", Db.Scalar("SELECT CONCAT(payment_id, '|', payment_status) FROM tbl_instamojo_clubuser_memberspayment_master WHERE pk_memberpayment_id = 2901"));
+        Assert.Equal(payment + "|Credit", Db.Scalar("SELECT CONCAT(payment_id, '|', payment_status) FROM tbl_instamojo_clubuser_memberspayment_master WHERE pk_memberpayment_id = 2901"));
     }
 }

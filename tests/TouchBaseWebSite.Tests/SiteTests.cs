@@ -39,4 +39,19 @@ public class UploadTests
         Assert.Contains("/Documents/EntityInfo/my_file", url);
         Assert.Equal("upload test", await http.GetStringAsync(url));
     }
+
+    // A page the server would run is refused, and no address comes back for it.
+    [Fact]
+    public async Task Uploaded_page_is_refused()
+    {
+        using var http = new HttpClient();
+        var form = new MultipartFormDataContent
+        {
+            { new ByteArrayContent("<%@ Page Language=\"C#\" %><%= 6 * 7 %>"u8.ToArray()), "upload", "page.aspx" },
+            { new StringContent("7"), "CKEditorFuncNum" },
+        };
+        var answer = await (await http.PostAsync(new Uri(Browser.Site, "Upload.ashx"), form)).Content.ReadAsStringAsync();
+        Assert.Contains(@"callFunction(""7"", """", ", answer);
+        Assert.DoesNotContain("Documents/EntityInfo", answer);
+    }
 }
