@@ -25,32 +25,33 @@ public class SiteTests
 
 public class UploadTests
 {
+    static readonly HttpClient Http = new();
+
+    // Posts a file as CKEditor does, with function number 7, and returns the handler's answer.
+    static async Task<string> Upload(byte[] content, string fileName)
+    {
+        var form = new MultipartFormDataContent
+        {
+            { new ByteArrayContent(content), "upload", fileName },
+            { new StringContent("7"), "CKEditorFuncNum" },
+        };
+        return await (await Http.PostAsync(new Uri(Browser.Site, "Upload.ashx"), form)).Content.ReadAsStringAsync();
+    }
+
     [Fact]
     public async Task Uploaded_file_is_served_at_the_answered_address()
     {
-        using var http = new HttpClient();
-        var form = new MultipartFormDataContent
-        {
-            { new ByteArrayContent("upload test"u8.ToArray()), "upload", "my file.txt" },
-            { new StringContent("7"), "CKEditorFuncNum" },
-        };
-        var answer = await (await http.PostAsync(new Uri(Browser.Site, "Upload.ashx"), form)).Content.ReadAsStringAsync();
+        var answer = await Upload("upload test"u8.ToArray(), "my file.txt");
         var url = System.Text.RegularExpressions.Regex.Match(answer, @"callFunction\(""7"", ""([^""]+)""\)").Groups[1].Value;
         Assert.Contains("/Documents/EntityInfo/my_file", url);
-        Assert.Equal("upload test", await http.GetStringAsync(url));
+        Assert.Equal("upload test", await Http.GetStringAsync(url));
     }
 
     // A page the server would run is refused, and no address comes back for it.
     [Fact]
     public async Task Uploaded_page_is_refused()
     {
-        using var http = new HttpClient();
-        var form = new MultipartFormDataContent
-        {
-            { new ByteArrayContent("<%@ Page Language=\"C#\" %><%= 6 * 7 %>"u8.ToArray()), "upload", "page.aspx" },
-            { new StringContent("7"), "CKEditorFuncNum" },
-        };
-        var answer = await (await http.PostAsync(new Uri(Browser.Site, "Upload.ashx"), form)).Content.ReadAsStringAsync();
+        var answer = await Upload("<%@ Page Language=\"C#\" %><%= 6 * 7 %>"u8.ToArray(), "page.aspx");
         Assert.Contains(@"callFunction(""7"", """", ", answer);
         Assert.DoesNotContain("Documents/EntityInfo", answer);
     }
