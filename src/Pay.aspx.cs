@@ -729,12 +729,12 @@ namespace TouchBaseWebSite
                 {
                     if (TransactionFlag == -1)
                     {
-                        ScriptManager.RegisterClientScriptBlock((Page)this, typeof(Page), "alert",
+                        ScriptManager.RegisterClientScriptBlock(this, typeof(Page), "alert",
                                "<script>alert('" + HttpUtility.JavaScriptStringEncode(data.error) + "');</script>", false);
                     }
                     else
                     {
-                        ScriptManager.RegisterClientScriptBlock((Page)this, typeof(Page), "alert",
+                        ScriptManager.RegisterClientScriptBlock(this, typeof(Page), "alert",
                                "<script>alert('" + HttpUtility.JavaScriptStringEncode(data.error) + "');</script>", false);
                     }
                 }

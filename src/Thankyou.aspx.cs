@@ -12,7 +12,6 @@ using System.Web.UI.WebControls;
 using TouchBase.Library.ValvaVio_BO;
 using TouchBase.Library.Utilities;
 using static TouchBase.Library.ValvaVio_BO.cls_marketplace;
-using String = System.String;
 using sattlement = TouchBase.Library.ValvaVio_BO.cls_marketplace.sattlement;
 
 namespace TouchBaseWebSite
@@ -31,7 +30,7 @@ namespace TouchBaseWebSite
             }
             set
             {
-                ViewState["Application_Based_Authentication_Token"] = (String)value;
+                ViewState["Application_Based_Authentication_Token"] = value;
             }
         }
 
@@ -47,7 +46,7 @@ namespace TouchBaseWebSite
             }
             set
             {
-                ViewState["paymentID"] = (String)value;
+                ViewState["paymentID"] = value;
             }
         }
 
@@ -63,7 +62,7 @@ namespace TouchBaseWebSite
             }
             set
             {
-                ViewState["settlement_id"] = (String)value;
+                ViewState["settlement_id"] = value;
             }
         }
 
@@ -79,7 +78,7 @@ namespace TouchBaseWebSite
             }
             set
             {
-                ViewState["type"] = (String)value;
+                ViewState["type"] = value;
             }
         }
         public string submerchant
@@ -94,7 +93,7 @@ namespace TouchBaseWebSite
             }
             set
             {
-                ViewState["submerchant"] = (String)value;
+                ViewState["submerchant"] = value;
             }
         }
         public string amount
@@ -109,7 +108,7 @@ namespace TouchBaseWebSite
             }
             set
             {
-                ViewState["amount"] = (String)value;
+                ViewState["amount"] = value;
             }
         }
 

@@ -20,7 +20,7 @@ namespace TouchBaseWebSite
 
         public int Formflag
         {
-            get { if (this.ViewState["Formflag"] != null) { return ((int)this.ViewState["Formflag"]); } else { return (int)(0); } }
+            get { if (this.ViewState["Formflag"] != null) { return ((int)this.ViewState["Formflag"]); } else { return 0; } }
             set { this.ViewState["Formflag"] = value; }
         }
 

@@ -29,7 +29,7 @@ namespace TouchBaseWebSite
             }
             set
             {
-                ViewState["ID"] = (Int32)value;
+                ViewState["ID"] = value;
             }
         }
 
@@ -54,7 +54,7 @@ namespace TouchBaseWebSite
                     }
                     if (!String.IsNullOrWhiteSpace(Convert.ToString(ds.Tables[0].Rows[0]["weblinkbanners"])))
                     {
-                        this.img_weblinkbaners.ImageUrl = ConfigurationManager.AppSettings["imgPath"].ToString() + "Documents/Weblink/Group" + @ds.Tables[0].Rows[0]["fk_group_master_id"] + "/" + @ds.Tables[0].Rows[0]["weblinkbanners"];
+                        this.img_weblinkbaners.ImageUrl = ConfigurationManager.AppSettings["imgPath"].ToString() + "Documents/Weblink/Group" + ds.Tables[0].Rows[0]["fk_group_master_id"] + "/" + ds.Tables[0].Rows[0]["weblinkbanners"];
                     }
                     else
                     {
@@ -79,7 +79,7 @@ namespace TouchBaseWebSite
                     else if(Convert.ToString(ds.Tables[0].Rows[0]["isPdf"]) == "2")
                     {
                         href_mainbtntext.Visible = true;
-                        href_mainbtntext.HRef = ConfigurationManager.AppSettings["BaseUrl"].ToString() + @"Documents/Weblink/Group" + @ds.Tables[0].Rows[0]["fk_group_master_id"] + "/" + @ds.Tables[0].Rows[0]["PdffileName"];
+                        href_mainbtntext.HRef = ConfigurationManager.AppSettings["BaseUrl"].ToString() + @"Documents/Weblink/Group" + ds.Tables[0].Rows[0]["fk_group_master_id"] + "/" + ds.Tables[0].Rows[0]["PdffileName"];
                     }
                     else
                     {
@@ -99,7 +99,7 @@ namespace TouchBaseWebSite
                         {
                             if (!String.IsNullOrWhiteSpace(Convert.ToString(row["logo_image"])))
                             {
-                                row["logo_image"] = ConfigurationManager.AppSettings["BaseUrl"].ToString() + @"Documents/Weblink/Group" + @row["fk_group_master_id"] + "/" + @row["logo_image"];
+                                row["logo_image"] = ConfigurationManager.AppSettings["BaseUrl"].ToString() + @"Documents/Weblink/Group" + row["fk_group_master_id"] + "/" + row["logo_image"];
                             }
                             else {
                                 row["logo_image"] = ConfigurationManager.AppSettings["BaseUrl"].ToString() + "Images/noimg.png";
