@@ -97,12 +97,10 @@ namespace TouchBaseWebSite
 
         public SymmetricAlgorithm GetSymmetricAlgorithm(String passphrase, String salt, byte[] iv, int iterations)
         {
-            byte[] key = new byte[16];
             byte[] Ive = new byte[16];
 
-            key = new Rfc2898DeriveBytes(passphrase, Encoding.UTF8.GetBytes(salt), iterations, HashAlgorithmName.SHA512).GetBytes(256 / 8);
-            byte[] s = iv;
-            Array.Copy(s, Ive, Math.Min(Ive.Length, s.Length));
+            byte[] key = new Rfc2898DeriveBytes(passphrase, Encoding.UTF8.GetBytes(salt), iterations, HashAlgorithmName.SHA512).GetBytes(256 / 8);
+            Array.Copy(iv, Ive, Math.Min(Ive.Length, iv.Length));
 
             return new RijndaelManaged
             {

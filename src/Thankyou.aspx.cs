@@ -123,13 +123,12 @@ namespace TouchBaseWebSite
                 {
                     if (!String.IsNullOrWhiteSpace(Request.QueryString["GroupID"]) && !String.IsNullOrWhiteSpace(Request.QueryString["fk_payment_id"]) && !String.IsNullOrWhiteSpace(Request.QueryString["profile_id"]) && !String.IsNullOrWhiteSpace(Request.QueryString["payment_id"]) && !String.IsNullOrWhiteSpace(Request.QueryString["payment_status"]) && !String.IsNullOrWhiteSpace(Request.QueryString["payment_request_id"]) && cls_Instamojo.IsPaymentCredited(Request.QueryString["payment_id"], Request.QueryString["payment_request_id"]))
                     {
-                        DataSet ds = new DataSet();
                         int fk_payment_id = Convert.ToInt32(Request.QueryString["fk_payment_id"]);
                         int profile_id = Convert.ToInt32(Request.QueryString["profile_id"]);
                         String payment_id = Request.QueryString["payment_id"];
                         String payment_status = Request.QueryString["payment_status"];
                         String payment_request_id = Request.QueryString["payment_request_id"];
-                        ds = cls_marketplace.AddUpdateMemberonlineonlineentry(fk_payment_id, profile_id, payment_id, payment_status, payment_request_id);
+                        DataSet ds = cls_marketplace.AddUpdateMemberonlineonlineentry(fk_payment_id, profile_id, payment_id, payment_status, payment_request_id);
                         if (ds.Tables[0].Rows.Count > 0)
                         {
                             if (Convert.ToInt32(ds.Tables[0].Rows[0]["p_Out_id"]) > 0)
@@ -256,11 +255,6 @@ namespace TouchBaseWebSite
 
                             var results = JsonConvert.DeserializeObject<cls_marketplace.PaymentDetails>(body);
 
-                            var Det_createdate = results.created_at;
-                            Det_createdate.ToString("yyyy-MM-dd HH:mm:ss");
-                            var Det_updateddatetime = results.updated_at;
-                            Det_updateddatetime.ToString("yyyy-MM-dd HH:mm:ss");
-
                             StringBuilder sb = new StringBuilder();
                             sb.Append("update tbl_instamojo_clubuser_memberspayment_master set Det_status=@Det_status, Det_seller=@Det_seller, Det_currency=@Det_currency, Det_amount=@Det_amount, Det_name=@Det_name, Det_email=@Det_email, Det_phone=@Det_phone, Det_fees=@Det_fees, Det_total_taxes=@Det_total_taxes, Det_instrument_type=@Det_instrument_type, Det_billing_instrument=@Det_billing_instrument, Det_failure=@Det_failure,Det_created_at=@Det_created_at, Det_updated_at=@Det_updated_at, Det_resource_uri=@Det_resource_uri, Det_payoutlink=@Det_payoutlink where Fk_member_master_profile_id=@Fk_member_master_profile_id and Fk_payment_id=@Fk_payment_id;");
                             using (MySql.Data.MySqlClient.MySqlConnection cnn = new MySql.Data.MySqlClient.MySqlConnection(GlobalVars.strConn))
@@ -281,8 +275,8 @@ namespace TouchBaseWebSite
                                     cmd.Parameters.AddWithValue("@Det_instrument_type", Convert.ToString(results.instrument_type));
                                     cmd.Parameters.AddWithValue("@Det_billing_instrument", Convert.ToString(results.billing_instrument));
                                     cmd.Parameters.AddWithValue("@Det_failure", Convert.ToString(results.failure));
-                                    cmd.Parameters.AddWithValue("@Det_created_at", Det_createdate.ToString("yyyy-MM-dd HH:mm:ss"));
-                                    cmd.Parameters.AddWithValue("@Det_updated_at", Det_updateddatetime.ToString("yyyy-MM-dd HH:mm:ss"));
+                                    cmd.Parameters.AddWithValue("@Det_created_at", results.created_at.ToString("yyyy-MM-dd HH:mm:ss"));
+                                    cmd.Parameters.AddWithValue("@Det_updated_at", results.updated_at.ToString("yyyy-MM-dd HH:mm:ss"));
                                     cmd.Parameters.AddWithValue("@Det_resource_uri", Convert.ToString(results.resource_uri));
                                     cmd.Parameters.AddWithValue("@Det_payoutlink", Convert.ToString(results.payout));
                                     cmd.Parameters.AddWithValue("@Fk_member_master_profile_id", Convert.ToString(ds_result.Tables[0].Rows[0]["Fk_member_master_profile_id"]));

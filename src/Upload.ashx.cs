@@ -22,23 +22,13 @@ namespace TouchBaseWebSite
                 context.Response.Write("<script>window.parent.CKEDITOR.tools.callFunction(" + HttpUtility.JavaScriptStringEncode(CKEditorFuncNum, true) + ", \"\", \"This file type cannot be uploaded.\");</script>");
                 return;
             }
-            documentName = documentName.Replace(" ", "_").ToString();
+            documentName = documentName.Replace(" ", "_");
             documentName = documentName.Substring(0, documentName.LastIndexOf("."));
             documentName += DateTime.Now.ToString("ddMMyyyyhhmmsstt");
             String FinalDocumentName = documentName + extension;
             String pathToCheck = ConfigurationManager.AppSettings["imgPathSave"] + "Documents\\EntityInfo";
 
-            Boolean Var_blnIsThere;
-            if (Directory.Exists(pathToCheck) == true)
-            {
-                Var_blnIsThere = true;
-            }
-            else
-            {
-                Var_blnIsThere = false;
-            }
-
-            if (!Var_blnIsThere)
+            if (!Directory.Exists(pathToCheck))
             {
                 Directory.CreateDirectory(pathToCheck);
             }

@@ -719,10 +719,6 @@ namespace TouchBaseWebSite
                 {
                     strArray[i] = "*";
                 }
-                else
-                {
-                    strArray[i] = strArray[i];
-                }
                 result = result + strArray[i];
                 count++;
             }
@@ -741,10 +737,6 @@ namespace TouchBaseWebSite
                 if (count % 2 == 0)
                 {
                     strArray[i] = "*";
-                }
-                else
-                {
-                    strArray[i] = strArray[i];
                 }
                 result = result + strArray[i];
                 count++;
@@ -803,8 +795,8 @@ namespace TouchBaseWebSite
                 string CustomerEmail = "";
 
                 string payment_form = "";
-                DataTable resultamount = new DataTable();
-                DataTable resultAddtionaldist = new DataTable();
+                DataTable resultamount;
+                DataTable resultAddtionaldist;
                 // The same FormType check as at load picks the source of the order prefix, the
                 // amount row and the extras.
                 if (ds_Districtlist.Tables[6].Rows[0]["FormType"].ToString() == "0")

@@ -12,7 +12,6 @@ namespace TouchBaseWebSite
 {
     public partial class event_thank_you_v2 : System.Web.UI.Page
     {
-        // Entry point
         protected void Page_Load(object sender, EventArgs e)
         {
             if (!IsPostBack)
@@ -41,8 +40,7 @@ namespace TouchBaseWebSite
                         if (result.StatusCode.ToString() == "OK")
                         {
                             string ss = System.Text.Json.JsonSerializer.Serialize(result.Content);
-                            TouchBase.Library.Cashfree_BO.cls_payment.Root Main_obj = new TouchBase.Library.Cashfree_BO.cls_payment.Root();
-                            Main_obj = JsonConvert.DeserializeObject<TouchBase.Library.Cashfree_BO.cls_payment.Root>(ss);
+                            TouchBase.Library.Cashfree_BO.cls_payment.Root Main_obj = JsonConvert.DeserializeObject<TouchBase.Library.Cashfree_BO.cls_payment.Root>(ss);
                             if (Main_obj != null)
                             {
                                 if (Main_obj.order_status == "PAID")

@@ -38,8 +38,7 @@ namespace TouchBaseWebSite
             if (!Page.IsPostBack)
             {
                 ID = Convert.ToInt32((Request.QueryString["ID"] ?? Request.QueryString["WID"]).ToString());
-                DataSet ds = new DataSet();
-                ds = cls_Master.getweblinkchild1(ID);
+                DataSet ds = cls_Master.getweblinkchild1(ID);
                 if (ds.Tables[0].Rows.Count > 0)
                 {
                     pnl_event.Visible = true;
