@@ -13,17 +13,17 @@ namespace TouchBaseWebSite
 {
     public partial class Payment : System.Web.UI.Page
     {
-        public DataSet ds_memberlist
+        public DataSet ds_masterdata
         {
             get
             {
-                if (ViewState["ds_memberlist"] != null)
-                    return (DataSet)ViewState["ds_memberlist"];
+                if (ViewState["ds_masterdata"] != null)
+                    return (DataSet)ViewState["ds_masterdata"];
                 return null;
             }
             set
             {
-                ViewState["ds_memberlist"] = value;
+                ViewState["ds_masterdata"] = value;
             }
         }
 
@@ -96,9 +96,9 @@ namespace TouchBaseWebSite
 
         private void LoadMasterData()
         {
-            ds_memberlist = cls_payment.GetMaster_Data(Type, SessionID);
+            ds_masterdata = cls_payment.GetMaster_Data(Type, SessionID);
 
-            dl_paymentOptions.DataSource = ds_memberlist.Tables[0];
+            dl_paymentOptions.DataSource = ds_masterdata.Tables[0];
             dl_paymentOptions.DataBind();
         }
 
@@ -117,28 +117,28 @@ namespace TouchBaseWebSite
                 pnl_card_section.Visible = false;
                 pnl_netbanking.Visible = false;
                 pnl_PaymentOption.Visible = false;
-                int perbenefitid = Convert.ToInt32(e.CommandArgument);
-                if (perbenefitid == 1) //card
+                int paymentoptionid = Convert.ToInt32(e.CommandArgument);
+                if (paymentoptionid == 1) //card
                 {
                     pnl_card_section.Visible = true;
 
                 }
-                else if (perbenefitid == 2)
+                else if (paymentoptionid == 2)
                 {
                     //upi
                     pnl_UPI_Section.Visible = true;
                     pnl_QR_code.Visible = true;
-                    dl_UPIlist.DataSource = ds_memberlist.Tables[1];
+                    dl_UPIlist.DataSource = ds_masterdata.Tables[1];
                     dl_UPIlist.DataBind();
 
                 }
-                else if (perbenefitid == 3)
+                else if (paymentoptionid == 3)
                 {
                     // net banking
 
                     pnl_netbanking.Visible = true;
 
-                    ddl_Netbanking_banklist.DataSource = ds_memberlist.Tables[3];
+                    ddl_Netbanking_banklist.DataSource = ds_masterdata.Tables[3];
                     ddl_Netbanking_banklist.DataTextField = "Bank_Name";
                     ddl_Netbanking_banklist.DataValueField = "pk_bank_id";
                     ddl_Netbanking_banklist.DataBind();
@@ -166,18 +166,18 @@ namespace TouchBaseWebSite
                 hdn_UPID_Option.Value = UPI_ID.ToString();
 
 
-                DataView dv = ds_memberlist.Tables[1].DefaultView;
+                DataView dv = ds_masterdata.Tables[1].DefaultView;
                 dv.RowFilter = " pk_upi_id = " + UPI_ID.ToString();
-                DataTable userdt = dv.ToTable();
+                DataTable upidt = dv.ToTable();
 
-                img_UIPID.ImageUrl = userdt.Rows[0]["upi_image"].ToString();
+                img_UIPID.ImageUrl = upidt.Rows[0]["upi_image"].ToString();
 
 
-                DataView dv_upi = ds_memberlist.Tables[2].DefaultView;
+                DataView dv_upi = ds_masterdata.Tables[2].DefaultView;
                 dv_upi.RowFilter = " fk_upi_id = " + UPI_ID.ToString();
-                DataTable upi_fkid = dv_upi.ToTable();
+                DataTable upitagdt = dv_upi.ToTable();
 
-                ddl_UPIID_tag_list.DataSource = upi_fkid;
+                ddl_UPIID_tag_list.DataSource = upitagdt;
                 ddl_UPIID_tag_list.DataTextField = "upi_tag_name";
                 ddl_UPIID_tag_list.DataValueField = "pk_tag_id";
                 ddl_UPIID_tag_list.DataBind();

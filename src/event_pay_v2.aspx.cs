@@ -440,19 +440,15 @@ namespace TouchBaseWebSite
             // whichever branch ran.
             HideAndClearData();
         }
-        /// <summary>
-        /// The local ds_Districtlist hides the ViewState property of the same name, so this result
-        /// is not kept across postbacks.
-        /// </summary>
         private void BindClublist(int pk_payment_id, int fk_district_master_id)
         {
-            DataSet ds_Districtlist = cls_event_v2.EventpaymentlinkBindClublist_new(pk_payment_id, fk_district_master_id);
-            if (ds_Districtlist.Tables[0].Rows.Count > 0)
+            DataSet ds_clublist = cls_event_v2.EventpaymentlinkBindClublist_new(pk_payment_id, fk_district_master_id);
+            if (ds_clublist.Tables[0].Rows.Count > 0)
             {
                 // When there is more than one club, the user must choose one.
-                if (ds_Districtlist.Tables[0].Rows.Count > 1)
+                if (ds_clublist.Tables[0].Rows.Count > 1)
                 {
-                    ddl_clublist.DataSource = ds_Districtlist.Tables[0];
+                    ddl_clublist.DataSource = ds_clublist.Tables[0];
                     ddl_clublist.DataTextField = "ClubName";
                     ddl_clublist.DataValueField = "pk_group_master_id";
                     ddl_clublist.DataBind();
@@ -462,7 +458,7 @@ namespace TouchBaseWebSite
                 }
                 else
                 {
-                    ddl_clublist.DataSource = ds_Districtlist.Tables[0];
+                    ddl_clublist.DataSource = ds_clublist.Tables[0];
                     ddl_clublist.DataTextField = "ClubName";
                     ddl_clublist.DataValueField = "pk_group_master_id";
                     ddl_clublist.DataBind();
@@ -471,7 +467,7 @@ namespace TouchBaseWebSite
                     // members are loaded immediately.
                     div_club.Visible = false;
                     // if only one club exist than by deafult select this club
-                    ddl_clublist.SelectedValue = ds_Districtlist.Tables[0].Rows[0]["pk_group_master_id"].ToString();
+                    ddl_clublist.SelectedValue = ds_clublist.Tables[0].Rows[0]["pk_group_master_id"].ToString();
                     Bindmemberlistagainstlink(PID, Convert.ToInt32(ddl_clublist.SelectedValue));
                 }
             }
@@ -553,19 +549,19 @@ namespace TouchBaseWebSite
                 // after a member is selected. In the guest flow they come from link table 9.
                 if (ds_Districtlist.Tables[6].Rows[0]["FormType"].ToString() == "0")
                 {
-                    DataView staval = ds_details.Tables[2].DefaultView;
+                    DataView dv_registrationtype = ds_details.Tables[2].DefaultView;
                     // The dropdown value is placed directly into the filter expression, so it must
                     // be a numeric id. Rows[0] assumes exactly that type is present.
-                    staval.RowFilter = "pk_registration_type_id = " + ddl_registrationtype.SelectedValue;
-                    DataTable result = staval.ToTable();
+                    dv_registrationtype.RowFilter = "pk_registration_type_id = " + ddl_registrationtype.SelectedValue;
+                    DataTable result = dv_registrationtype.ToTable();
 
                     lbl_Amount.Text = result.Rows[0]["Amount"].ToString();
                 }
                 else
                 {
-                    DataView staval = ds_Districtlist.Tables[9].DefaultView;
-                    staval.RowFilter = "pk_registration_type_id = " + ddl_registrationtype.SelectedValue;
-                    DataTable result = staval.ToTable();
+                    DataView dv_registrationtype = ds_Districtlist.Tables[9].DefaultView;
+                    dv_registrationtype.RowFilter = "pk_registration_type_id = " + ddl_registrationtype.SelectedValue;
+                    DataTable result = dv_registrationtype.ToTable();
                     lbl_Amount.Text = result.Rows[0]["Amount"].ToString();
                 }
             }
@@ -783,9 +779,9 @@ namespace TouchBaseWebSite
                 // The mobile number is prefixed with the country_code of the chosen personal
                 // country from table 3. Rows[0] assumes the selected id exists in that table, and
                 // the "0" placeholder would match no row.
-                DataView staval1 = ds_Districtlist.Tables[3].DefaultView;
-                staval1.RowFilter = " country_master_id = " + ddl_personalcountrycode.SelectedValue;
-                DataTable PersonelCountryDT = staval1.ToTable();
+                DataView dv_personalcountry = ds_Districtlist.Tables[3].DefaultView;
+                dv_personalcountry.RowFilter = " country_master_id = " + ddl_personalcountrycode.SelectedValue;
+                DataTable PersonelCountryDT = dv_personalcountry.ToTable();
 
                 string CompleteMobileNumber = PersonelCountryDT.Rows[0]["country_code"].ToString() + txt_Mobilenumber.Text;
 
@@ -810,15 +806,15 @@ namespace TouchBaseWebSite
                     // long.
                     Eorder_id = ds_details.Tables[4].Rows[0]["OrderID"].ToString() + System.DateTime.Now.ToString("ddMMyyyyhhmmssffffffftt");
 
-                    DataView staval = ds_details.Tables[2].DefaultView;
-                    staval.RowFilter = "pk_registration_type_id = " + ddl_registrationtype.SelectedValue;
-                    resultamount = staval.ToTable();
+                    DataView dv_registrationtype = ds_details.Tables[2].DefaultView;
+                    dv_registrationtype.RowFilter = "pk_registration_type_id = " + ddl_registrationtype.SelectedValue;
+                    resultamount = dv_registrationtype.ToTable();
 
                     // Extras rows for the chosen registration type go to Create_order as
                     // resultAddtionaldist. An empty table is passed through as is.
-                    DataView staval2 = ds_details.Tables[3].DefaultView;
-                    staval2.RowFilter = " fk_registration_type_id = " + ddl_registrationtype.SelectedValue;
-                    resultAddtionaldist = staval2.ToTable();
+                    DataView dv_additionaldist = ds_details.Tables[3].DefaultView;
+                    dv_additionaldist.RowFilter = " fk_registration_type_id = " + ddl_registrationtype.SelectedValue;
+                    resultAddtionaldist = dv_additionaldist.ToTable();
                 }
                 else
                 {
@@ -826,25 +822,25 @@ namespace TouchBaseWebSite
                     // because ds_details is never loaded on this path. The timestamp suffix is the
                     // same 23-character one used in the member path.
                     Eorder_id = ds_Districtlist.Tables[11].Rows[0]["OrderID"].ToString() + System.DateTime.Now.ToString("ddMMyyyyhhmmssffffffftt");
-                    DataView staval = ds_Districtlist.Tables[9].DefaultView;
-                    staval.RowFilter = "pk_registration_type_id = " + ddl_registrationtype.SelectedValue;
-                    resultamount = staval.ToTable();
+                    DataView dv_registrationtype = ds_Districtlist.Tables[9].DefaultView;
+                    dv_registrationtype.RowFilter = "pk_registration_type_id = " + ddl_registrationtype.SelectedValue;
+                    resultamount = dv_registrationtype.ToTable();
 
-                    DataView staval2 = ds_Districtlist.Tables[10].DefaultView;
-                    staval2.RowFilter = " fk_registration_type_id = " + ddl_registrationtype.SelectedValue;
-                    resultAddtionaldist = staval2.ToTable();
+                    DataView dv_additionaldist = ds_Districtlist.Tables[10].DefaultView;
+                    dv_additionaldist.RowFilter = " fk_registration_type_id = " + ddl_registrationtype.SelectedValue;
+                    resultAddtionaldist = dv_additionaldist.ToTable();
                 }
 
                 // The registration is saved before any gateway call. The returned
                 // p_pk_memberpayment_out_id is needed for both the return URL and the
                 // payment-details update. The amount comes from the registration-type row filtered
                 // above, and Rows[0] assumes the selected type matched a row.
-                DataSet staval3 = cls_event_v2.AddupdateEventPaymentlinkMemberdetails(pk_memberpayment_id, PID, Convert.ToInt32(ddl_memberlist.SelectedValue), txt_name.Text,
+                DataSet ds_memberpayment = cls_event_v2.AddupdateEventPaymentlinkMemberdetails(pk_memberpayment_id, PID, Convert.ToInt32(ddl_memberlist.SelectedValue), txt_name.Text,
                     Convert.ToInt32(ddl_personalcountrycode.SelectedValue), txt_Mobilenumber.Text, txt_EmailID.Text, Convert.ToInt32(ddl_tshirtsize.SelectedValue), Convert.ToInt32(ddl_foodpreference.SelectedValue),
                     txt_PartnerName.Text, Convert.ToInt32(ddl_countrycode.SelectedValue), txt_partnermobilenumber.Text, txt_partneremailid.Text, ddl_partnergender.SelectedValue, txt_remark.Text,
                     txt_DistrictNumber.Text, txt_ClubName.Text, Convert.ToDecimal(resultamount.Rows[0]["Amount"].ToString()),
                     txt_remark1.Text, txt_remark2.Text, Convert.ToInt32(ddl_designation.SelectedValue), Eorder_id, Convert.ToInt32(ddl_registrationtype.SelectedValue));
-                if (staval3.Tables[0].Rows.Count > 0)
+                if (ds_memberpayment.Tables[0].Rows.Count > 0)
                 {
                     // payment_form is 20 random characters from GlobalFuns followed by the same
                     // 23-character timestamp. It is passed to Create_order separately from
@@ -895,11 +891,11 @@ namespace TouchBaseWebSite
 
                     // A saved id of 0 or less means the save did not produce a usable row, so no
                     // order is created.
-                    if (Convert.ToInt32(staval3.Tables[0].Rows[0]["p_pk_memberpayment_out_id"]) > 0)
+                    if (Convert.ToInt32(ds_memberpayment.Tables[0].Rows[0]["p_pk_memberpayment_out_id"]) > 0)
                     {
                         // The thank-you page receives both the order id and the saved payment id,
                         // so it can match the gateway result to this registration.
-                        string Url = ConfigurationManager.AppSettings["Weblink_redirectURL"].ToString() + "event_thank_you_v2.aspx?order_id=" + Eorder_id + "&fk_memberpayment_id=" + Convert.ToInt32(staval3.Tables[0].Rows[0]["p_pk_memberpayment_out_id"]).ToString();
+                        string Url = ConfigurationManager.AppSettings["Weblink_redirectURL"].ToString() + "event_thank_you_v2.aspx?order_id=" + Eorder_id + "&fk_memberpayment_id=" + Convert.ToInt32(ds_memberpayment.Tables[0].Rows[0]["p_pk_memberpayment_out_id"]).ToString();
                         string webhookURL = "https://webhook.paymentsite.example/Cashfree/Event_Paymentlink_V2.php";
 
                         cls_event_v2.Root result = cls_event_v2.Create_order(ConfigurationManager.AppSettings["CashfreeURL"].ToString(), "orders", payment_form, CustomerPhone, CustomerEmail, CustomerName,
@@ -909,7 +905,7 @@ namespace TouchBaseWebSite
                             // This stores the gateway's order against the saved row. The payment
                             // session id needed by the checkout script comes back from this call,
                             // not from Create_order directly.
-                            DataSet resultPayment = cls_event_v2.Update_EventPaymentlink_PaymentDetails(result.Order, Convert.ToInt32(staval3.Tables[0].Rows[0]["p_pk_memberpayment_out_id"]));
+                            DataSet resultPayment = cls_event_v2.Update_EventPaymentlink_PaymentDetails(result.Order, Convert.ToInt32(ds_memberpayment.Tables[0].Rows[0]["p_pk_memberpayment_out_id"]));
 
                             if (resultPayment.Tables[0].Rows.Count > 0)
                             {

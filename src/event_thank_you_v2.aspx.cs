@@ -29,18 +29,18 @@ namespace TouchBaseWebSite
                     {
                         Cashfree.XEnvironment = Cashfree.PRODUCTION;
                     }
-                    var cashfreee = new Cashfree();
+                    var cashfree = new Cashfree();
                     string xApiVersion = ConfigurationManager.AppSettings["cashfree_x_api_version"].ToString();
                     try
                     {
-                        var result = cashfreee.PGFetchOrder(
+                        var result = cashfree.PGFetchOrder(
                             xApiVersion,
                             Request.QueryString["order_id"]
                         );
                         if (result.StatusCode.ToString() == "OK")
                         {
-                            string ss = System.Text.Json.JsonSerializer.Serialize(result.Content);
-                            TouchBase.Library.Cashfree_BO.cls_payment.Root Main_obj = JsonConvert.DeserializeObject<TouchBase.Library.Cashfree_BO.cls_payment.Root>(ss);
+                            string order_json = System.Text.Json.JsonSerializer.Serialize(result.Content);
+                            TouchBase.Library.Cashfree_BO.cls_payment.Root Main_obj = JsonConvert.DeserializeObject<TouchBase.Library.Cashfree_BO.cls_payment.Root>(order_json);
                             if (Main_obj != null)
                             {
                                 if (Main_obj.order_status == "PAID")
